@@ -49,8 +49,8 @@ namespace PB2PC {
 
                 //get all postparameter
                 Backend.GetPbSettings getBaseInformation = new Backend.GetPbSettings();
-                getBaseInformation.GetBaseInformation(filename, ref str_defFile, ref str_TclFile, ref str_desc,
-                     ref str_controllerType, ref str_Unit, ref get_userTcl_flag, ref str_UserTclFile);
+                getBaseInformation.GetBaseInformation(filename, out str_defFile, out str_TclFile, out str_desc,
+                     out str_controllerType, out str_Unit, out get_userTcl_flag, out str_UserTclFile);
                 
                 //load parameter into textboxes
                 this.tb_Postname.Text = str_TclFile.Replace(".tcl", "");

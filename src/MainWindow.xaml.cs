@@ -602,9 +602,7 @@ namespace PB2PC
                 Addlayer.m_def_files.Add(PBdef);
 
                 Backend.UdeImport IncludeUde = new Backend.UdeImport();
-                // This path adds PC_postname after PC_outputfolder, which already ends in the
-                // post-name subfolder when that option is set.
-                IncludeUde.IncludeUdeFile(Addlayer, PC_outputfolder + "\\" + PC_postname + "\\PB_Imported_Layer\\PB_Imported_Definitions.def", PC_outputfolder, PC_postname);
+                IncludeUde.IncludeUdeFile(Addlayer, PC_outputfolder + "\\PB_Imported_Layer\\PB_Imported_Definitions.def", PC_outputfolder, PC_postname);
 
 
 
@@ -617,6 +615,7 @@ namespace PB2PC
                 //switch to images
                 check_general.Source = bit_check;
                 btn_workflow.Content = "End";
+                btn_docu.Visibility = Visibility.Visible;
             }
             // Choosing a post is only handled while the wizard is on step 1.
             if (btn_workflow.Content.ToString() == "Choose PB Post")
