@@ -26,9 +26,9 @@ namespace PB2PC.Backend
             tclFile = GetValue(handler, "tcl_file");
 
             // Older posts have no POST INFORMATION section
-            List<string> information = ReadSection(lines, "POST INFORMATION");
-            description = string.Join(Environment.NewLine, ReadSection(information.ToArray(), "DESCRIPTION"));
-            controllerType = ReadSection(information.ToArray(), "CONTROLLER TYPE").Select(l => l.Trim()).FirstOrDefault() ?? "";
+            string[] information = ReadSection(lines, "POST INFORMATION").ToArray();
+            description = string.Join(Environment.NewLine, ReadSection(information, "DESCRIPTION"));
+            controllerType = ReadSection(information, "CONTROLLER TYPE").Select(l => l.Trim()).FirstOrDefault() ?? "";
 
             unit = ReadPairs(lines, "KINEMATIC VARIABLES").Where(p => p[0] == "$mom_kin_output_unit").Select(p => p[1]).FirstOrDefault() ?? "";
 
