@@ -1474,8 +1474,8 @@ namespace PB2PC
                 }
 
                 // The controller is pre-selected by LoadController during step 2. If nothing was
-                // recognised, SelectedValue is null.
-                if (!string.IsNullOrEmpty(loadcontroller.listView_controller.SelectedValue.ToString()))
+                // recognised, SelectedValue is null and reads as an empty string.
+                if (!string.IsNullOrEmpty(Convert.ToString(loadcontroller.listView_controller.SelectedValue)))
                 {
                     logControllerRecognization = "passed";
                 }
