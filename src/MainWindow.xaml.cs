@@ -1075,8 +1075,12 @@ namespace PB2PC
             ArrayList UdeLocation = new ArrayList();
             string line = string.Empty;
 
-            //clear arraylist
+            //clear arraylist and the controls of an earlier visit, which are made again below
             ImportUdeFiles.Clear();
+            foreach (FrameworkElement oldControl in udeimport.grd_udeimport.Children.OfType<FrameworkElement>().Where(c => (c.Name == "lblUDE") || (c.Name == "cb_UDE")).ToList())
+            {
+                udeimport.grd_udeimport.Children.Remove(oldControl);
+            }
 
             Backend.ParseDefFile GetUdeInclude = new Backend.ParseDefFile();
             GetUdeInclude.GetUdeFiles(selectedPbPostPui, out UdeIncludes);

@@ -59,7 +59,7 @@ namespace PB2PC
             //only alphacharacters and numerics and underline are allowed
 
             //check for errors
-            if (Char.IsLetterOrDigit(Convert.ToChar(e.Text)) || (e.Text == "_") || Char.IsControl(Convert.ToChar(e.Text)))
+            if ((e.Text.Length == 1) && (Char.IsLetterOrDigit(Convert.ToChar(e.Text)) || (e.Text == "_") || Char.IsControl(Convert.ToChar(e.Text))))
             {
                 e.Handled = false;
             }
