@@ -1,12 +1,7 @@
-#pragma warning disable CS1591
-
 namespace PB2PC {
     using System;
     using System.Windows;
-    using System.Runtime.CompilerServices;
-    using System.CodeDom.Compiler;
     using System.Windows.Controls;
-    using System.Windows.Markup;
 
     /// <summary>
     /// Interaction logic for Page_LoadPB.xaml
