@@ -19,8 +19,6 @@ namespace PB2PC
 
         public Page_Controller()
         {
-            string str = string.Empty;
-            
             this.InitializeComponent();
 
             
@@ -50,9 +48,6 @@ namespace PB2PC
         /// </summary>
         public void PreSelectionController(String controllertype)
         {
-              
-            bool load_flag = false;
-
             // A null controllertype throws here and is swallowed, which leaves the selection
             // unchanged.
             try
@@ -62,19 +57,16 @@ namespace PB2PC
                      // Selection succeeds only if the list holds exactly this text. Otherwise
                      // nothing is selected and the user must choose.
                      this.listView_controller.SelectedValue = "Sinumerik 840D";
-                    load_flag = true;
                  }
 
                 if (controllertype.Contains("fanuc"))
                 {
                     this.listView_controller.SelectedValue = "Fanuc";
-                    load_flag = true;
                 }
 
                 if (controllertype.Contains("Heidenhain"))
                 {
                     this.listView_controller.SelectedValue = "Heidenhain iTNC 530";
-                    load_flag = true;
                 }
             }
             catch

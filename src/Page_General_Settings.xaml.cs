@@ -30,7 +30,6 @@ namespace PB2PC
             DialogResult result = folderBrowserDialog1.ShowDialog();
             if (result == System.Windows.Forms.DialogResult.OK)
             {
-                String folderName = folderBrowserDialog1.SelectedPath;
                 lbl_outputfolder.Content = folderBrowserDialog1.SelectedPath;
                 lbl_outputfolder.ToolTip = lbl_outputfolder.Content.ToString();
             }
@@ -42,7 +41,6 @@ namespace PB2PC
             DialogResult result = folderBrowserDialog1.ShowDialog();
             if (result == System.Windows.Forms.DialogResult.OK)
             {
-                String folderName = folderBrowserDialog1.SelectedPath;
                 lbl_outputfolder_doc.Content = folderBrowserDialog1.SelectedPath;
                 lbl_outputfolder_doc.ToolTip = lbl_outputfolder_doc.Content.ToString();
             }
