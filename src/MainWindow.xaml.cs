@@ -826,7 +826,7 @@ namespace PB2PC
 
                     // switch images
                     lbl_gm_commands.Background = Brushes.Yellow;
-                    lbl_ude.Background = Brushes.White; ;
+                    lbl_ude.Background = Brushes.White;
 
                     btn_forward.IsEnabled = true;
 
@@ -845,7 +845,7 @@ namespace PB2PC
                     GeneralPostSettings();
                     GeneralSettings.lbl_outputfolder.ToolTip = GeneralSettings.lbl_outputfolder.Content;
 
-                    lbl_general.Background = Brushes.Yellow; ;
+                    lbl_general.Background = Brushes.Yellow;
 
 
                     // switch images
@@ -1348,55 +1348,55 @@ namespace PB2PC
                     {
                         // Only the text between the first and second '=' is kept, so a value must
                         // not itself contain '='. A line with no '=' makes wd[1] throw.
-                        string[] wd = line.Split(new char[] { (char)'=' });
+                        string[] wd = line.Split(new char[] { '=' });
                         AT_config = AT_config + wd[1] + ";";
                     }
 
                     if (line.StartsWith("PB-Postpui"))
                     {
-                        string[] wd = line.Split(new char[] { (char)'=' });
+                        string[] wd = line.Split(new char[] { '=' });
                         AT_config = AT_config + wd[1] + ";";
                     }
 
                     if (line.StartsWith("Controller"))
                     {
-                        string[] wd = line.Split(new char[] { (char)'=' });
+                        string[] wd = line.Split(new char[] { '=' });
                         AT_config = AT_config + wd[1] + ";";
                     }
 
                     if (line.StartsWith("Kinematic"))
                     {
-                        string[] wd = line.Split(new char[] { (char)'=' });
+                        string[] wd = line.Split(new char[] { '=' });
                         AT_config = AT_config + wd[1] + ";";
                     }
 
                     if (line.StartsWith("UDE"))
                     {
-                        string[] wd = line.Split(new char[] { (char)'=' });
+                        string[] wd = line.Split(new char[] { '=' });
                         AT_config = AT_config + wd[1] + ";";
                     }
 
                     if (line.StartsWith("Outputfolder"))
                     {
-                        string[] wd = line.Split(new char[] { (char)'=' });
+                        string[] wd = line.Split(new char[] { '=' });
                         AT_config = AT_config + wd[1] + ";";
                     }
 
                     if (line.StartsWith("Create_subfolder"))
                     {
-                        string[] wd = line.Split(new char[] { (char)'=' });
+                        string[] wd = line.Split(new char[] { '=' });
                         AT_config = AT_config + wd[1] + ";";
                     }
 
                     if (line.StartsWith("SingleStepTest"))
                     {
-                        string[] wd = line.Split(new char[] { (char)'=' });
+                        string[] wd = line.Split(new char[] { '=' });
                         AT_config = AT_config + wd[1] + ";";
                     }
 
                     if (line.StartsWith("LogfileLocation"))
                     {
-                        string[] wd = line.Split(new char[] { (char)'=' });
+                        string[] wd = line.Split(new char[] { '=' });
                         AT_config = AT_config + wd[1] + ";";
                     }
 
@@ -1430,7 +1430,7 @@ namespace PB2PC
                 // The keys must appear in that order inside the block. For example,
                 // "T1;a.pui;c;0;u;D:\out;1;false;D:\log\;" splits into ten parts, and the last one
                 // is empty.
-                string[] wd = mytestrecord.Split(new char[] { (char)';' });
+                string[] wd = mytestrecord.Split(new char[] { ';' });
 
                 //transfer the testsettings
                 AT_myTestname = wd[0];
@@ -1634,7 +1634,7 @@ namespace PB2PC
 
                     // An existing PDF with the same name is never overwritten, and no document is
                     // created in that case.
-                    bool PC_Doc_exists = System.IO.File.Exists(GeneralSettings.lbl_outputfolder_doc.Content.ToString() + "\\AutoDoc_" + pc_name + ".pdf"); ;
+                    bool PC_Doc_exists = System.IO.File.Exists(GeneralSettings.lbl_outputfolder_doc.Content.ToString() + "\\AutoDoc_" + pc_name + ".pdf");
                     if (!PC_Doc_exists)
                     {
 
