@@ -167,7 +167,7 @@ namespace PB2PC
                     PC_outputfolder = GeneralSettings.lbl_outputfolder.Content.ToString() + "\\" + PC_postname + "\\";
                     if (!System.IO.Directory.Exists(GeneralSettings.lbl_outputfolder.Content.ToString() + "\\" + PC_postname + "\\"))
                     {
-                        System.IO.DirectoryInfo Subfolder = System.IO.Directory.CreateDirectory(GeneralSettings.lbl_outputfolder.Content.ToString() + "\\" + PC_postname + "\\");
+                        System.IO.Directory.CreateDirectory(GeneralSettings.lbl_outputfolder.Content.ToString() + "\\" + PC_postname + "\\");
                     }
                 }
                 else
@@ -176,12 +176,8 @@ namespace PB2PC
 
                 }
 
-                string targetDirectory = PC_outputfolder;
-
-
-
                 //Protection:check if directories are not empty -> if there are already files in the folder
-                List<string> subdirectoryEntries = new List<string>(Directory.EnumerateDirectories(targetDirectory));
+                List<string> subdirectoryEntries = new List<string>(Directory.EnumerateDirectories(PC_outputfolder));
                 DirectoryInfo d = new DirectoryInfo(PC_outputfolder);
                 Int32 filecount = d.GetFiles().Length;
 
@@ -201,7 +197,7 @@ namespace PB2PC
                 Boolean b_PB_Imported_Layer_ExistOrNot = System.IO.Directory.Exists(PC_outputfolder + "\\PB_Imported_Layer\\");
                 if (!b_PB_Imported_Layer_ExistOrNot)
                 {
-                    System.IO.DirectoryInfo PB_Imported_Layer = System.IO.Directory.CreateDirectory(PC_outputfolder + "\\PB_Imported_Layer\\");
+                    System.IO.Directory.CreateDirectory(PC_outputfolder + "\\PB_Imported_Layer\\");
                 }
 
                 // Only option 1 (kinematics from the existing post) copies kinematic variables.
@@ -674,12 +670,6 @@ namespace PB2PC
                         // controllertype is kept in a field because LoadController uses it later
                         // to pre-select the matching controller.
                         CompleteProjectLoad.GetBaseInformation(filename, out DefaultPostLib, out TclFile, out DefDescription, out controllertype, out Unit, out User_UserTclFile, out UserTclFile);
-
-                        if ((!string.IsNullOrEmpty(User_UserTclFile)) && (User_UserTclFile == "ON"))
-                        {
-
-                        }
-
                     }
 
                     myFrame.NavigationService.Navigate(loadPB);
@@ -978,14 +968,12 @@ namespace PB2PC
                 // mom_sys_rapid_code "0" gives the name mom_sys_rapid_code and the value 0. A line
                 // without a double quote makes the [1] index throw.
                 string variable = line.ToString().Replace("set ", "");
-                const string value = "wert2";
 
                 //clean it up
                 variable = variable.Split(new char[] { '"' })[0].Replace(" ", "");
-                string value_ = value;
-                value_ = line.ToString().Replace("set ", "").Split(new char[] { '"' })[1];
+                string value = line.ToString().Replace("set ", "").Split(new char[] { '"' })[1];
 
-                dtgrid_G_codes.Rows.Add(variable, value_);
+                dtgrid_G_codes.Rows.Add(variable, value);
             }
             GMCommands.dtGrid_G_codes.ItemsSource = dtgrid_G_codes.DefaultView;
 
@@ -996,18 +984,14 @@ namespace PB2PC
             foreach (var line in M_codes)
             {
                 string variable = line.ToString().Replace("set ", "");
-                string value = "wert2";
 
                 //clean it up
                 variable = variable.Split(new char[] { '"' })[0].Replace(" ", "");
-                value = line.ToString().Replace("set ", "").Split(new char[] { '"' })[1];
+                string value = line.ToString().Replace("set ", "").Split(new char[] { '"' })[1];
 
                 dtgrid_M_codes.Rows.Add(variable, value);
             }
             GMCommands.dtGrid_M_codes.ItemsSource = dtgrid_M_codes.DefaultView;
-
-            int Tablerows = GMCommands.dtGrid_G_codes.Items.Count;
-            StringBuilder checkTclSyntax = new StringBuilder();
 
             // Both output lists are cleared first, so going back and forward again does not
             // duplicate the codes.
@@ -1072,7 +1056,6 @@ namespace PB2PC
             ArrayList UdeIncludes = new ArrayList();
             ArrayList locations = new ArrayList();
             ArrayList UdeFileName = new ArrayList();
-            ArrayList UdeLocation = new ArrayList();
             string line = string.Empty;
 
             //clear arraylist and the controls of an earlier visit, which are made again below
@@ -1107,8 +1090,7 @@ namespace PB2PC
                 // Splitting on spaces turns an INCLUDE line into separate tokens, and empty tokens
                 // from repeated spaces are skipped. For example, "INCLUDE { a/b/x.cdl }" keeps
                 // just "a/b/x.cdl".
-                string[] stringSeparators = new string[100];
-                stringSeparators = line.Split(new[] { ' ' });
+                string[] stringSeparators = line.Split(new[] { ' ' });
 
                 int cvalue = 0;
                 foreach (string write in stringSeparators)
@@ -1127,10 +1109,9 @@ namespace PB2PC
 
             foreach (string locationline in locations)
             {
-                string[] stringSeparators = new string[100];
                 // Only path segments containing ".cdl" are kept. The directory part of the include
                 // is dropped, and the file is looked up next to the selected .pui instead.
-                stringSeparators = locationline.Split(new[] { '/' });
+                string[] stringSeparators = locationline.Split(new[] { '/' });
                 foreach (string line2 in stringSeparators)
                 {
                     if (line2.Contains(".cdl"))
@@ -1165,8 +1146,6 @@ namespace PB2PC
                 // that are not found there are silently left out.
                 if (System.IO.File.Exists(definitioncdldir + "\\" + fileEntries))
                 {
-                    UdeLocation.Add(definitioncdldir + "\\" + fileEntries);
-
                     Label UDElbl = new Label();
                     UDElbl.Name = "lblUDE";
                     UDElbl.Width = 250;
