@@ -1090,10 +1090,10 @@ namespace PB2PC
                 // Splitting on spaces turns an INCLUDE line into separate tokens, and empty tokens
                 // from repeated spaces are skipped. For example, "INCLUDE { a/b/x.cdl }" keeps
                 // just "a/b/x.cdl".
-                string[] stringSeparators = line.Split(new[] { ' ' });
+                string[] tokens = line.Split(new[] { ' ' });
 
                 int cvalue = 0;
-                foreach (string write in stringSeparators)
+                foreach (string write in tokens)
                 {
                     if (!string.IsNullOrWhiteSpace(write))
                     {
@@ -1111,8 +1111,8 @@ namespace PB2PC
             {
                 // Only path segments containing ".cdl" are kept. The directory part of the include
                 // is dropped, and the file is looked up next to the selected .pui instead.
-                string[] stringSeparators = locationline.Split(new[] { '/' });
-                foreach (string line2 in stringSeparators)
+                string[] segments = locationline.Split(new[] { '/' });
+                foreach (string line2 in segments)
                 {
                     if (line2.Contains(".cdl"))
                     {
@@ -1122,9 +1122,9 @@ namespace PB2PC
             }
 
             //Creates the label and the checkboxes
-            //Set start y-Value
-            int stpoint_y = 10;
-            int stpoint_x = 40;
+            //Set start x- and y-Value
+            int stpoint_x = 10;
+            int stpoint_y = 40;
 
             //Difference between the lines (distance)
             int between_y = 50;
@@ -1166,8 +1166,8 @@ namespace PB2PC
                     // units each. The checkbox sits 15 lower at left 270 to line up with the
                     // label's middle.
                     Thickness lblmargin = UDElbl.Margin;
-                    lblmargin.Left = stpoint_y;
-                    lblmargin.Top = stpoint_x;
+                    lblmargin.Left = stpoint_x;
+                    lblmargin.Top = stpoint_y;
 
                     UDElbl.Margin = lblmargin;
                     UDElbl.Content = fileEntries;
@@ -1184,7 +1184,7 @@ namespace PB2PC
 
                     Thickness cbmargin = cb_UDE.Margin;
                     cbmargin.Left = 270;
-                    cbmargin.Top = stpoint_x + 15;
+                    cbmargin.Top = stpoint_y + 15;
                     cb_UDE.Margin = cbmargin;
 
                     cb_UDE.Tag = definitioncdldir + "\\" + fileEntries;
@@ -1200,7 +1200,7 @@ namespace PB2PC
                     udeimport.grd_udeimport.Children.Add(UDElbl);
                     udeimport.grd_udeimport.Children.Add(cb_UDE);
 
-                    stpoint_x = stpoint_x + between_y;
+                    stpoint_y = stpoint_y + between_y;
                 }
             }
 
@@ -1288,7 +1288,7 @@ namespace PB2PC
             string logPBSelection = "failed";
             string logControllerRecognization = "failed";
             string logControllerLib_exist = "failed";
-            string logKinemtactics_selected = "failed";
+            string logKinematics_selected = "failed";
             string logUdeImport = "failed";
             string logGMCommandsImport = "failed";
             string logSubfolder = "failed";
@@ -1480,7 +1480,7 @@ namespace PB2PC
                 else
                 {
                     loadKinematic.rb_postbuilder.IsChecked = true;
-                    logKinemtactics_selected = "passed";
+                    logKinematics_selected = "passed";
                 }
 
                 //step 4 -> load UDE's
@@ -1519,7 +1519,7 @@ namespace PB2PC
                 //write unique logfiles with the name of the test and store unique in a folder -> if the file exist or not
                 //check logfile folder for existense
 
-                writeATLog(logPBSelection, logControllerRecognization, logControllerLib_exist, logKinemtactics_selected, logUdeImport, logGMCommandsImport, logSubfolder, logPostCreated);
+                writeATLog(logPBSelection, logControllerRecognization, logControllerLib_exist, logKinematics_selected, logUdeImport, logGMCommandsImport, logSubfolder, logPostCreated);
             }
 
             // LoadPostbuilder checks this flag, so it has to be cleared before the user works with
